@@ -879,6 +879,7 @@ public class LevelManagerScript : MonoBehaviour {
 
     void Awake()
     {
+        currentLevelType = PlayerPrefs.GetInt("currentLevelType", currentLevelType);
     }
 
     public void loadAwake()
