@@ -221,6 +221,7 @@ public class LevelManagerScript : MonoBehaviour {
         Destroy(guessPanel.transform.GetChild(2).gameObject, 0);
 
         scoreText.GetComponent<Text>().text = "Correct: " + guessed + " / " + needToGuess;
+        triesText.GetComponent<Text>().text = "Tries: " + (triesAvailable - tries);
         junkCaloriesText.GetComponent<Text>().text = "0" + "\n" + "kcal";
 
         // A target below zero empties the junk bar whatever its current fill.

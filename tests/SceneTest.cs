@@ -35,7 +35,12 @@ public abstract class SceneTest
 
     protected static string TextOf(string name)
     {
-        return Find(name).GetComponent<Text>().text;
+        return TextOf(Find(name));
+    }
+
+    protected static string TextOf(GameObject gameObject)
+    {
+        return gameObject.GetComponent<Text>().text;
     }
 
     protected static string Number(float value)
