@@ -135,7 +135,8 @@ public static class Program
 
     static string Number(double value)
     {
-        return value.ToString("0.##", CultureInfo.InvariantCulture);
+        // Adding 0.0 turns a rounded -0 into 0.
+        return (Math.Round(value, 2) + 0.0).ToString("0.##", CultureInfo.InvariantCulture);
     }
 
     static string Name(Color color)

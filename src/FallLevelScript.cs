@@ -148,9 +148,7 @@ public class FallLevelScript : MonoBehaviour
 
     private void checkCalories()
     {
-        // Moves to the next tile before judging it, so the tile that crossed the line is not the
-        // one graded.
-        nextContainer();
+        // Judges the tile that crossed the line, then moves on to the next one.
         activeHealthyContainer = activeTile.transform.GetChild(1).gameObject;
         FoodScript food = activeTile.transform.GetChild(0).GetChild(0).GetComponent<FoodScript>();
         HealthyFoodScript healthy = activeHealthyContainer.transform.GetChild(0).GetComponent<HealthyFoodScript>();
@@ -170,6 +168,7 @@ public class FallLevelScript : MonoBehaviour
                 StartCoroutine(blinkDestroy(activeTile, Color.red));
             }
         }
+        nextContainer();
     }
 
     void count(GameObject text, float before, float after)

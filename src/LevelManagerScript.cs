@@ -126,6 +126,8 @@ public class LevelManagerScript : MonoBehaviour {
 
     Scene currentScene;
 
+    Coroutine countCoroutine;
+
     public void sceneLoad()
     {
         currentScene = SceneManager.GetActiveScene();
@@ -309,7 +311,7 @@ public class LevelManagerScript : MonoBehaviour {
 
     public void checkCalories()
     {
-        if(healthyGrams < 1)
+        if(healthyGrams < 1 || !checkButton.GetComponent<Button>().interactable)
         {
             return;
         }
@@ -508,8 +510,11 @@ public class LevelManagerScript : MonoBehaviour {
 
     public void count(GameObject text, float current, float target, string extension, float wait)
     {
-        StopCoroutine(textCounting(text, current, target, 20, extension, wait));
-        StartCoroutine(textCounting(text, current, target, 20, extension, wait));
+        if (countCoroutine != null)
+        {
+            StopCoroutine(countCoroutine);
+        }
+        countCoroutine = StartCoroutine(textCounting(text, current, target, 20, extension, wait));
     }
 
     void caloriesCount (GameObject text, float current, float target, float wait)
@@ -607,9 +612,9 @@ public class LevelManagerScript : MonoBehaviour {
         RectTransform rect = thing.GetComponent<RectTransform>();
 
         float distancePerFrame = ((distance + offset) / frames);
-        // This is integer division, and the return runs frames / 2 steps. The overshoot is
-        // cancelled exactly only when offset * 2 divides by frames and frames is even.
-        float offsetPerFrame = ((offset * 2) / frames);
+        // The return runs frames / 2 steps, so the overshoot is cancelled exactly only when frames
+        // is even.
+        float offsetPerFrame = ((offset * 2f) / frames);
 
         switch (direction)
         {
@@ -683,7 +688,7 @@ public class LevelManagerScript : MonoBehaviour {
         RectTransform rect = thing.GetComponent<RectTransform>();
 
         float distancePerFrame = ((distance + offset) / frames);
-        float offsetPerFrame = ((offset * 2) / frames);
+        float offsetPerFrame = ((offset * 2f) / frames);
 
         switch (direction)
         {

@@ -53,20 +53,21 @@ public class FallingTilesTest : SceneTest
     }
 
     [Fact]
-    public void TheNextTileIsGradedGreenWithinTenPercentAndRedOutside()
+    public void TheTileThatCrossesTheLineIsGradedGreenWithinTenPercentAndRedOutside()
     {
         Program.Start("Fall");
         Type("wait 2.6");
+        Transform first = master.GetChild(0);
         Transform second = master.GetChild(1);
-        Transform third = master.GetChild(2);
-        Healthy(second).calories = Junk(second).calories * 0.91f;
-        Healthy(third).calories = Junk(third).calories * 0.89f;
+        Healthy(first).calories = Junk(first).calories * 0.91f;
+        Healthy(second).calories = Junk(second).calories * 0.89f;
         Type("wait 4.9");
-        Assert.Equal(Color.white, TileColor(second));
+        Assert.Equal(Color.white, TileColor(first));
         Type("wait 1.5");
-        Assert.Equal(Color.green, TileColor(second));
+        Assert.Equal(Color.green, TileColor(first));
+        Assert.Equal(Color.white, TileColor(second));
         Type("wait 3");
-        Assert.Equal(Color.red, TileColor(third));
+        Assert.Equal(Color.red, TileColor(second));
     }
 
     [Fact]

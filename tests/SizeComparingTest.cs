@@ -47,7 +47,7 @@ public class SizeComparingTest : SceneTest
         string screen = Type("wait 0.5", "wait 1.5");
         Assert.Contains("GameLogo at (0, 300) [fill 1, white alpha 0.95]", screen);
         Assert.Contains("  Play\n", screen);
-        Assert.Contains("HighScore at (5, -300) \"321\"", screen);
+        Assert.Contains("HighScore at (0, -300) \"321\"", screen);
         Assert.Equal(level.junkScript.foodName, level.junkNameText.GetComponent<Text>().text);
         Assert.Equal(level.healthyScript.foodName, level.healthyNameText.GetComponent<Text>().text);
         Assert.Equal("Correct: 0 / 3", level.scoreText.GetComponent<Text>().text);
@@ -114,6 +114,8 @@ public class SizeComparingTest : SceneTest
         Assert.NotSame(before, level.healthyScript);
         Assert.Equal("0 g", TextOf("HealthySize"));
         Assert.Equal(0, level.guessPanel.transform.childCount);
+        Type("drag HealthyContainer 50", "click Check", "click Check");
+        Assert.Equal("Tries: 3", TextOf("Tries"));
     }
 
     [Fact]

@@ -328,6 +328,14 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Stops the coroutine that StartCoroutine returned.
+        /// </summary>
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.stopped = true;
+        }
+
+        /// <summary>
         /// Calls the method by name after time seconds, then every rate seconds, until the object
         /// is destroyed.
         /// </summary>
