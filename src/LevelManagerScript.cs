@@ -436,13 +436,13 @@ public class LevelManagerScript : MonoBehaviour {
             // included. Example: 0.7 + 0.85 + 0.95 + 0.9 = 3.4, and 3.4 * 100 / 4 = 85 %.
             accuracy = (accuracy * 100) / tries;
 
-            float prevCount = caloriesGuessed;
+            float prevCaloriesGuessed = caloriesGuessed;
             // Points for the set are the best item accuracy applied to the junk calories. Example:
             // a best of 95 % on a 300 kcal item gives round(285.0) = 285.
-            int countMiddle = Mathf.RoundToInt(Mathf.Max(item1Accuracy, item2Accuracy, item3Accuracy) * junkScript.calories / 100);
-            int prevCount2 = score;
-            caloriesGuessed += countMiddle;
-            score += countMiddle;
+            int points = Mathf.RoundToInt(Mathf.Max(item1Accuracy, item2Accuracy, item3Accuracy) * junkScript.calories / 100);
+            int prevScore = score;
+            caloriesGuessed += points;
+            score += points;
 
             if(score > highscore)
             {
@@ -477,8 +477,8 @@ public class LevelManagerScript : MonoBehaviour {
             StartCoroutine(textCounting(thirdGuessPanel.transform.GetChild(4).gameObject, 0, item3Accuracy, 100, " %", 7.5f));
 
             StartCoroutine(barAnimation(progressBar, caloriesGuessed / caloriesNeeded, 60, 9));
-            StartCoroutine(textCounting(junkLeftToGuessText, prevCount, caloriesGuessed, 60, " / " + caloriesNeeded, 9));
-            StartCoroutine(textCounting(caloriesScoreText, prevCount2, score, 60, string.Empty, 9));
+            StartCoroutine(textCounting(junkLeftToGuessText, prevCaloriesGuessed, caloriesGuessed, 60, " / " + caloriesNeeded, 9));
+            StartCoroutine(textCounting(caloriesScoreText, prevScore, score, 60, string.Empty, 9));
 
             Debug.Log("stars " + stars);
             for (int i = 0; i < stars; i++)
