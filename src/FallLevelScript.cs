@@ -124,7 +124,6 @@ public class FallLevelScript : MonoBehaviour
         // Bar gain is 500 times the share of the junk calories just added. For example, 100
         // against 500 adds 100.
         StartCoroutine(caloriesBarFillAnimation(caloriesBar, 500 / (food.calories / healthyCalories), 50));
-        float before = score;
         healthy.calories += healthyCalories;
         generalCaloriesText.text = healthy.calories + " kcal";
 

@@ -18,7 +18,6 @@ public class FoodScript : MonoBehaviour
     {
         yield return new WaitForSeconds(wait);
         Vector3 add = new Vector3(0.01f, 0.01f, 0.01f);
-        Vector3 defaultScale = new Vector3(1, 1, 1);
         for (int i = 0; i<10; i++)
         {
             thing.transform.localScale += add * 2;

@@ -7,8 +7,6 @@ public class idleJumpAnimation : MonoBehaviour
     IEnumerator IdleJumpAnimation()
     {
         RectTransform rect = GetComponent<RectTransform>();
-        Vector3 add = transform.localScale / 100;
-        Vector3 defaultScale = transform.localScale;
         // Rises by 3 times (0+1+…+9), which is 135 units, then drops by the same sum, so each jump
         // ends where it began.
         for (int i = 0; i < 10; i++)
